@@ -1,0 +1,31 @@
+using System;
+using System.Globalization;
+using System.Windows;
+
+namespace USBDataViewer
+{
+    /// <summary>
+    /// Логика взаимодействия для App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+        public App()
+        {
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+
+            var currentCulture = CultureInfo.CurrentCulture;
+            var number = (NumberFormatInfo)currentCulture.NumberFormat.Clone();
+            number.CurrencyDecimalSeparator = ".";
+            currentCulture.NumberFormat = number;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = currentCulture;
+        }
+
+        void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            if (e.IsTerminating)
+            {
+                MessageBox.Show(((Exception)e.ExceptionObject).Message, "Unhandled Exception", MessageBoxButton.OK, MessageBoxImage.Stop);
+            }
+        }
+    }
+}
