@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using USBDataViewer;
 
 namespace DocumentViewer
@@ -1250,7 +1250,7 @@ namespace DocumentViewer
         {
             Style style = document.Styles["Normal"];
             style.Font.Name = "Calibri";
-            style.Font.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+            style.Font.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
             style.ParagraphFormat.KeepWithNext = false;
 
             Style styleHeading1 = document.Styles["Heading1"];
