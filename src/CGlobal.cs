@@ -23,6 +23,7 @@ namespace USBDataViewer
         public static readonly string[] eREV = { "Нет", "G1", "G2", "G3", "G4", "G5", "G6" };
         public static readonly string[] eOnOff = { "Откл", "Вкл" };
         public static readonly string[] eNoYes = { "Нет", "Да" };
+        public static readonly string[] eReaction = { "Нет", "Договорное значение", "Останов счёта" };
 
         public static readonly int[] eDiameterFlowMeter = { 15, 20, 25, 32, 40, 50, 65, 80, 100, 125, 150, 200, 250, 300, 350, 400, 450, 500, 600, 700, 800, 900, 1000, 1200, 1400, 1600, 1800, 2000 };
         public static string StringFormatFlow(int iUnit)

@@ -17,6 +17,46 @@ namespace USBDataViewer
         float[] massKg;
 
         /// <summary>
+        /// rangeValue holds the differences from valueOld, each counter with its own wrap point;
+        /// with no previous record every difference is zero.
+        /// </summary>
+        public CRangeValues(in byte[] byData, in CBaseValues valueOld) : base(in byData)
+        {
+            rangeValue = new CBaseValues();
+            if (valueOld == null) return;
+
+            for (int i = 0; i < energy.Length; i++)
+                rangeValue.energy[i].GJ = DiffValue(energy[i].GJ, valueOld.energy[i].GJ, CConst.LIMIT_ENERGY_GJ);
+            for (int i = 0; i < volume.Length; i++)
+                rangeValue.volume[i] = DiffValue(volume[i], valueOld.volume[i], CConst.LIMIT_VOLUME);
+            for (int i = 0; i < reverseVolume.Length; i++)
+                rangeValue.reverseVolume[i] = DiffValue(reverseVolume[i], valueOld.reverseVolume[i], CConst.LIMIT_VOLUME);
+            for (int i = 0; i < mass.Length; i++)
+                rangeValue.mass[i] = DiffValue(mass[i], valueOld.mass[i], CConst.LIMIT_MASS);
+            for (int i = 0; i < reverseMass.Length; i++)
+                rangeValue.reverseMass[i] = DiffValue(reverseMass[i], valueOld.reverseMass[i], CConst.LIMIT_MASS);
+            rangeValue.tsTurnOnTime = DiffTime(tsTurnOnTime, valueOld.tsTurnOnTime);
+            for (int i = 0; i < tsTurnOnTimeSys.Length; i++)
+                rangeValue.tsTurnOnTimeSys[i] = DiffTime(tsTurnOnTimeSys[i], valueOld.tsTurnOnTimeSys[i]);
+            rangeValue.tsDownTime = DiffTime(tsDownTime, valueOld.tsDownTime);
+
+            void DiffCounters(ushort[] range, ushort[] current, ushort[] old)
+            {
+                for (int i = 0; i < range.Length; i++) range[i] = DiffTime(current[i], old[i]);
+            }
+            DiffCounters(rangeValue.timeLowDiffTemper, timeLowDiffTemper, valueOld.timeLowDiffTemper);
+            DiffCounters(rangeValue.timeOverDiffMass, timeOverDiffMass, valueOld.timeOverDiffMass);
+            DiffCounters(rangeValue.timeNegativeEnergy, timeNegativeEnergy, valueOld.timeNegativeEnergy);
+            DiffCounters(rangeValue.timeLowFlowChs, timeLowFlowChs, valueOld.timeLowFlowChs);
+            DiffCounters(rangeValue.timeOverFlowChs, timeOverFlowChs, valueOld.timeOverFlowChs);
+            DiffCounters(rangeValue.timeErrTemperChs, timeErrTemperChs, valueOld.timeErrTemperChs);
+            DiffCounters(rangeValue.timeErrPressureChs, timeErrPressureChs, valueOld.timeErrPressureChs);
+            DiffCounters(rangeValue.timeErrFlowChs, timeErrFlowChs, valueOld.timeErrFlowChs);
+            DiffCounters(rangeValue.timeRevFlowChs, timeRevFlowChs, valueOld.timeRevFlowChs);
+            DiffCounters(rangeValue.timeZeroFlowChs, timeZeroFlowChs, valueOld.timeZeroFlowChs);
+        }
+
+        /// <summary>
         /// Handles a counter wrap: when the old value is larger, the span runs up to maxValue and
         /// then restarts from zero.
         /// </summary>

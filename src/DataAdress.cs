@@ -16,12 +16,81 @@ namespace USBDataViewer
         /// <summary>
         /// Внутренний диаметр преобразователей расхода (мм)
         /// </summary>
-        public static int diameterFlowMeter { get; } = 300;
+        public static int diameterFlowMeter { get; } = 300;//размерность - 2 байт ushort. 6 массивов по 2 байта
 
         /// <summary>
         /// Адрес количественных значений(номер блока с часовыми показаниями, количество записей)
         /// </summary>
         public static int numRecord { get; } = 0;
+
+        //**************************************Offset of: configuration**********************************
+
+        public static int factoryNumber { get; } = 4;//размерность - 4 байт uint
+        public static int sbrNumber { get; } = 8;//размерность - 4 байт int
+        /// <summary>
+        /// Индекс в CGlobal.eNameDevice
+        /// </summary>
+        public static int nameDevice { get; } = 12;//размерность - 1 байт byte
+        /// <summary>
+        /// Версия ПО, умноженная на 100: 325 - версия 3.25
+        /// </summary>
+        public static int verFirmware { get; } = 14;//размерность - 2 байт ushort
+        public static int unitEnergy { get; } = 16;//размерность - 1 байт byte
+        public static int unitPressure { get; } = 17;//размерность - 1 байт byte
+        public static int typeCoolant { get; } = 18;//размерность - 1 байт byte
+        public static int mdnSystem { get; } = 20;//размерность - 1 байт byte. 2 массива по 1 байту
+        public static int algSystem { get; } = 22;//размерность - 1 байт byte. 2 массива по 1 байту
+        public static int verModBus { get; } = 24;//размерность - 1 байт byte
+        /// <summary>
+        /// Протокол, сетевой адрес, скорость, паритет; UART4 следует сразу за UART1
+        /// </summary>
+        public static int uart1 { get; } = 32;//размерность - 1 байт byte. 4 массива по 1 байту
+        public static int uart4 { get; } = 36;//размерность - 1 байт byte. 4 массива по 1 байту
+        public static int shortCircuitMonitor { get; } = 40;//размерность - 1 байт byte
+        public static int rev1 { get; } = 41;//размерность - 1 байт byte
+        public static int rev2 { get; } = 42;//размерность - 1 байт byte
+        public static int maxDiffMassCh12 { get; } = 44;//размерность - 4 байт float
+        public static int maxDiffMassCh34 { get; } = 48;//размерность - 4 байт float
+        public static int minDiffTemper { get; } = 52;//размерность - 4 байт float. 3 массива по 4 байта
+        public static int constCoolWtr { get; } = 64;//размерность - 4 байт float
+        public static int uConstCoolWtr { get; } = 68;//размерность - 4 байт uint
+        public static int uConstCoolWtrSummer { get; } = 72;//размерность - 4 байт uint
+        /// <summary>
+        /// День и месяц начала, день и месяц конца зимнего периода
+        /// </summary>
+        public static int winterPeriod { get; } = 76;//размерность - 1 байт byte. 4 массива по 1 байту
+        public static int enableFlowChs { get; } = 80;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int filterFlowChs { get; } = 86;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int unitFlowChs { get; } = 92;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int pulseWeightFlowChs { get; } = 100;//размерность - 4 байт float. 6 массивов по 4 байта
+        public static int maxFlowChs { get; } = 124;//размерность - 4 байт float. 6 массивов по 4 байта
+        public static int minFlowChs { get; } = 148;//размерность - 4 байт float. 6 массивов по 4 байта
+        public static int enablePressureChs { get; } = 172;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int outPressureChs { get; } = 179;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int maxPressureChs { get; } = 188;//размерность - 4 байт float. 7 массивов по 4 байта
+        public static int enthalpyPressureChs { get; } = 216;//размерность - 4 байт float. 7 массивов по 4 байта
+        public static int enableTemperChs { get; } = 244;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int typeTemperChs { get; } = 251;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int agreedFlow { get; } = 320;//размерность - 4 байт float. 6 массивов по 4 байта
+        public static int agreedPressure { get; } = 344;//размерность - 4 байт float. 7 массивов по 4 байта
+        public static int agreedTemper { get; } = 372;//размерность - 4 байт float. 7 массивов по 4 байта
+        public static int agreedEnergy { get; } = 400;//размерность - 4 байт float. 3 массива по 4 байта
+        /// <summary>
+        /// Реакции на нештатные ситуации: индексы в CGlobal.eReaction
+        /// </summary>
+        public static int rtnShortCircuitFlowChs { get; } = 420;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int rtnZeroConsumptionFlowChs { get; } = 426;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int rtnLowConsumptionFlowChs { get; } = 432;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int rtnExcessConsumptionFlowChs { get; } = 438;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int rtnRevConsumptionFlowChs { get; } = 444;//размерность - 1 байт byte. 6 массивов по 1 байту
+        public static int rtnShortCircuitPressureChs { get; } = 450;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int rtnExcessPressureChs { get; } = 457;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int rtnShortCircuitTemperChs { get; } = 464;//размерность - 1 байт byte. 7 массивов по 1 байту
+        public static int rtnLowDiffTemper { get; } = 471;//размерность - 1 байт byte. 3 массива по 1 байту
+        public static int rtnChannelFault { get; } = 474;//размерность - 1 байт byte. 3 массива по 1 байту
+        public static int rtnNegativeEnergy { get; } = 477;//размерность - 1 байт byte. 3 массива по 1 байту
+
+        //************************************************************************************************
 
         //**************************************Offset of: total values*********************************
 
