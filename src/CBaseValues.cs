@@ -163,8 +163,8 @@ namespace USBDataViewer
             return BitConverter.ToUInt32(byData, DataAdress.time);
         }
         /// <summary>
-        /// Copies each error bitfield and sets IsError[0] and IsError[1] from the systems mask of
-        /// the first set bits, by priority.
+        /// Copies each error bitfield and sets IsError[0] and IsError[1] from the systems masks of
+        /// the set bits, by priority.
         /// </summary>
         protected void CodeError(in byte[] byData, in int adrCode1Err, in int adrCode2Err, in int adrCode3Err)
         {
@@ -179,10 +179,9 @@ namespace USBDataViewer
             {
                 if (code1Err[index])
                 {
-                    // Each set bit overwrites both flags rather than OR-ing them, so the last set
-                    // bit seen decides unless both become true.
-                    IsError[0] = (CConst.CodeToolTip[0][index].bySystems & 1) != 0;
-                    IsError[1] = (CConst.CodeToolTip[0][index].bySystems & 2) != 0;
+                    // Each set bit adds the systems of its mask to the flags.
+                    IsError[0] |= (CConst.CodeToolTip[0][index].bySystems & 1) != 0;
+                    IsError[1] |= (CConst.CodeToolTip[0][index].bySystems & 2) != 0;
                     // Once both systems are flagged, later bits and lower-priority codes are
                     // skipped.
                     if (IsError[0] && IsError[1]) break;
@@ -199,8 +198,8 @@ namespace USBDataViewer
                 {
                     if (code2Err[index])
                     {
-                        IsError[0] = (CConst.CodeToolTip[1][index].bySystems & 1) != 0;
-                        IsError[1] = (CConst.CodeToolTip[1][index].bySystems & 2) != 0;
+                        IsError[0] |= (CConst.CodeToolTip[1][index].bySystems & 1) != 0;
+                        IsError[1] |= (CConst.CodeToolTip[1][index].bySystems & 2) != 0;
                         if (IsError[0] && IsError[1]) break;
                     }
                 }
@@ -218,8 +217,8 @@ namespace USBDataViewer
                 {
                     if (code3Err[index])
                     {
-                        IsError[0] = (CConst.CodeToolTip[2][index].bySystems & 1) != 0;
-                        IsError[1] = (CConst.CodeToolTip[2][index].bySystems & 2) != 0;
+                        IsError[0] |= (CConst.CodeToolTip[2][index].bySystems & 1) != 0;
+                        IsError[1] |= (CConst.CodeToolTip[2][index].bySystems & 2) != 0;
                         if (IsError[0] && IsError[1]) break;
                     }
                 }

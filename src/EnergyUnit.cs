@@ -37,8 +37,7 @@ namespace USBDataViewer
                         return GKal;
                 }
             }
-            // The setter adds to the current value instead of replacing it, so it accumulates
-            // totals; unknown indexes are ignored.
+            // The setter stores the value in that unit; unknown indexes are ignored.
             set
             {
                 switch (index)
@@ -46,13 +45,13 @@ namespace USBDataViewer
                     default:
                         return;
                     case 0:
-                        GJ += value;
+                        GJ = value;
                         break;
                     case 1:
-                        MWh += value;
+                        MWh = value;
                         break;
                     case 2:
-                        GKal += value;
+                        GKal = value;
                         break;
                 }
             }
