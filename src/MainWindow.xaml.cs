@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Data;
 using System.IO;
@@ -8,6 +10,7 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 
@@ -55,6 +58,7 @@ namespace USBDataViewer
             InitializeComponent();
 
             DataContext = AppViewModel;
+            CreateColumns();
 
             // If the folder can't be created, startup still continues, and saving settings on
             // close will then fail with a warning.
@@ -132,6 +136,73 @@ namespace USBDataViewer
             return true;
         }
 
+
+        /// <summary>
+        /// Formats through a delegate each time a cell is shown, so the energy and pressure cells
+        /// follow the units chosen at that moment.
+        /// </summary>
+        class FuncConverter : IValueConverter
+        {
+            readonly Func<object, object> convert;
+            public FuncConverter(Func<object, object> convert) { this.convert = convert; }
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => convert(value);
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Columns of the six tables: one per value that the records hold.
+        /// </summary>
+        private void CreateColumns()
+        {
+            DataGridTextColumn Column(string header, string path, IValueConverter converter = null, string format = null)
+            {
+                return new DataGridTextColumn { Header = header, Binding = new Binding(path) { Converter = converter, StringFormat = format } };
+            }
+            char Sub(int i) => (char)('₁' + i);
+            IValueConverter energy = new FuncConverter(v => ((decimal)v).ToString(CGlobal.StringFormatEnergy()));
+            IValueConverter pressure = new FuncConverter(v => ((decimal)v).ToString(CGlobal.StringFormatPressure()));
+            IValueConverter hours = new FuncConverter(v => (((TimeSpan)v).TotalSeconds / 3600).ToString("F2"));
+            string flow = "{0:" + CGlobal.StringFormatFlow(0) + "}";
+            string temper = "{0:" + CGlobal.StringFormatTemper() + "}";
+
+            IValueConverter currentTime = new FuncConverter(v => ((DateTime)v).ToString("HH:mm dd.MM.yyyy"));
+            IValueConverter hourlyTime = new FuncConverter(v => CGlobal.HourlyDateConverter((DateTime)v));
+            IValueConverter dailyTime = new FuncConverter(v => CGlobal.DaylyDateConverter((DateTime)v));
+
+            dgCurrent.Columns.Add(Column("Время", "time", currentTime));
+            for (int i = 0; i < CConst.NUM_ENERGY_CHANNELS; i++) dgCurrent.Columns.Add(Column($"Q{Sub(i)}", $"energy[{i}].value", energy));
+            for (int i = 0; i < CConst.NUM_SENSORS_FLOW; i++) dgCurrent.Columns.Add(Column($"V{Sub(i)}, м³", $"volume[{i}]", null, flow));
+            for (int i = 0; i < CConst.NUM_SENSORS_FLOW; i++) dgCurrent.Columns.Add(Column($"M{Sub(i)}, т", $"mass[{i}]", null, flow));
+            for (int i = 0; i < CConst.NUM_REV_CHANNELS; i++) dgCurrent.Columns.Add(Column($"Vрев{Sub(i)}, м³", $"reverseVolume[{i}]", null, flow));
+            for (int i = 0; i < CConst.NUM_REV_CHANNELS; i++) dgCurrent.Columns.Add(Column($"Mрев{Sub(i)}, т", $"reverseMass[{i}]", null, flow));
+            dgCurrent.Columns.Add(Column("Траб, ч", "tsTurnOnTime", hours));
+            for (int i = 0; i < 2; i++) dgCurrent.Columns.Add(Column($"Тнорм сист. {i + 1}, ч", $"tsTurnOnTimeSys[{i}]", hours));
+            dgCurrent.Columns.Add(Column("Тпрст, ч", "tsDownTime", hours));
+
+            foreach (var (grid, time) in new[] { (dgHourly, hourlyTime), (dgDaily, dailyTime) })
+            {
+                grid.Columns.Add(Column("Время", "time", time));
+                for (int i = 0; i < CConst.NUM_ENERGY_CHANNELS; i++) grid.Columns.Add(Column($"Q{Sub(i)}", $"rangeValue.energy[{i}].value", energy));
+                for (int i = 0; i < CConst.NUM_SENSORS_FLOW; i++) grid.Columns.Add(Column($"V{Sub(i)}, м³", $"rangeValue.volume[{i}]", null, flow));
+                for (int i = 0; i < CConst.NUM_SENSORS_FLOW; i++) grid.Columns.Add(Column($"M{Sub(i)}, т", $"rangeValue.mass[{i}]", null, flow));
+                grid.Columns.Add(Column("Траб, ч", "rangeValue.tsTurnOnTime", hours));
+                for (int i = 0; i < CConst.NUM_SENSORS_TEMPER; i++) grid.Columns.Add(Column($"t{Sub(i)}, °C", $"avgTemper[{i}]", null, temper));
+                for (int i = 0; i < CConst.NUM_SENSORS_PRESSURE; i++) grid.Columns.Add(Column($"p{Sub(i)}", $"avgPressure[{i}].value", pressure));
+            }
+
+            foreach (var (grid, time) in new[] { (dgCurrentErr, currentTime), (dgHourlyErr, hourlyTime), (dgDailyErr, dailyTime) })
+            {
+                grid.Columns.Add(Column("Время", "time", time));
+                for (int i = 0; i < 2; i++) grid.Columns.Add(new DataGridCheckBoxColumn { Header = $"НС сист. {i + 1}", Binding = new Binding($"IsError[{i}]") });
+                for (int code = 0; code < CConst.CodeToolTip.Length; code++)
+                {
+                    int c = code;
+                    // The descriptions of the set bits, in bit order.
+                    grid.Columns.Add(Column($"Код {code + 1}", $"code{code + 1}Err", new FuncConverter(v => string.Join("; ",
+                        ((BitArray)v).Cast<bool>().Select((bit, i) => bit ? CConst.CodeToolTip[c][i].sErrDescription : null).Where(d => d != null)))));
+                }
+            }
+        }
 
         /// <summary>
         /// Both combo boxes come before the grids in the XAML, so SelectionChanged can fire while
