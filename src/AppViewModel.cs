@@ -34,7 +34,7 @@ namespace USBDataViewer
             }
             else if (result == -1)
             {
-                CGlobal.ErrorMessageBox("Файл " + filePath + " не прочитан или не является архивом!");
+                CGlobal.ErrorMessageBox("Файл не прочитан или не является архивом USB данных!");
             }
             return result;
         }
