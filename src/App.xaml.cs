@@ -13,9 +13,9 @@ namespace USBDataViewer
         {
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
-            var currentCulture = CultureInfo.CurrentCulture;
+            var currentCulture = (CultureInfo)CultureInfo.CurrentCulture.Clone();
             var number = (NumberFormatInfo)currentCulture.NumberFormat.Clone();
-            number.CurrencyDecimalSeparator = ".";
+            number.NumberDecimalSeparator = ".";
             currentCulture.NumberFormat = number;
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = currentCulture;
         }

@@ -155,7 +155,7 @@ namespace USBDataViewer
                         new StructChanelMdn(3, 3, 3, 0),
                         new StructChanelMdn(4, 4, 4, 0),
                         new StructChanelMdn(5, 5, 5, 0),
-                        new StructChanelMdn(6, 6, 0, 0) }),
+                        new StructChanelMdn(6, 6, 6, 0) }),
                 new StructMdn("U1", "Закрытая СТ с суммарной тепловой нагрузкой до 9 ГДж/ч", 
                     "M₃ = V₃ ∙ ρ₃\nQ₂ = M₃ ∙ (h₃ - h₄)",
                     new StructChanelMdn[] {

@@ -356,11 +356,13 @@ namespace USBDataViewer
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // The window geometry is copied into stnApp before it is serialized.
-            stnApp.Left = Left;
-            stnApp.Top = Top;
-            stnApp.Width = Width;
-            stnApp.Height = Height;
+            // The window geometry is copied into stnApp before it is serialized; a minimized window
+            // keeps its placeholder position in Left/Top, so its restore bounds are saved instead.
+            Rect rcWindow = WindowState == WindowState.Minimized ? RestoreBounds : new Rect(Left, Top, Width, Height);
+            stnApp.Left = rcWindow.Left;
+            stnApp.Top = rcWindow.Top;
+            stnApp.Width = rcWindow.Width;
+            stnApp.Height = rcWindow.Height;
             //сохраняем файл настроек настроек
             if (!SaveSettingsApp()) MessageBox.Show("Файл настроек приложения не сохранён!", "Предупреждение", MessageBoxButton.OK, MessageBoxImage.Warning);            
         }
