@@ -56,9 +56,9 @@ namespace USBDataViewer {
 
             // Byte offsets are turned into line indexes. The hourly area covers the lines from
             // HourlyOffset up to, but not including, DaylyOffset.
-            int firstParavolumeArchive = (int)DataAdress.HourlyOffset / CConst.DATA_LINE_LENGTH;
-            int lastParavolumeArchive = (int)DataAdress.DaylyOffset / CConst.DATA_LINE_LENGTH;
-            for(int i = firstParavolumeArchive; i < lastParavolumeArchive; i++) {
+            int firstLineArchive = DataAdress.HourlyOffset / CConst.DATA_LINE_LENGTH;
+            int lastLineArchive = DataAdress.DaylyOffset / CConst.DATA_LINE_LENGTH;
+            for(int i = firstLineArchive; i < lastLineArchive; i++) {
                 int idx = i * CConst.DATA_LINE_LENGTH;
                 if(IsData(byBufData, idx)) {
                     listData.Add(new byte[CConst.DATA_LINE_LENGTH]);
@@ -80,11 +80,11 @@ namespace USBDataViewer {
                 }
             }
 
-            firstParavolumeArchive = (int)DataAdress.DaylyOffset / CConst.DATA_LINE_LENGTH;
+            firstLineArchive = DataAdress.DaylyOffset / CConst.DATA_LINE_LENGTH;
             // The daily area runs from DaylyOffset to the end of the buffer.
-            lastParavolumeArchive = byBufData.Length / CConst.DATA_LINE_LENGTH;
+            lastLineArchive = byBufData.Length / CConst.DATA_LINE_LENGTH;
             listData.Clear();
-            for(int i = firstParavolumeArchive; i < lastParavolumeArchive; i++) {
+            for(int i = firstLineArchive; i < lastLineArchive; i++) {
                 int idx = i * CConst.DATA_LINE_LENGTH;
                 if(IsData(byBufData, idx)) {
                     listData.Add(new byte[CConst.DATA_LINE_LENGTH]);
