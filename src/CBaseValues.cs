@@ -53,7 +53,7 @@ namespace USBDataViewer
             {
                 // Only the low 49 bits hold the counter; dividing by 10^6 gives GJ, so a raw
                 // 1,500,000 becomes 1.5 GJ.
-                energy[channel].GJ = (decimal)((BitConverter.ToUInt64(byData, DataAdress.totalEnergy + 8 * channel)) & 0x1FFFFFFFFFFFFUL) / 1000000;
+                energy[channel].GJ = (decimal)((BitConverter.ToUInt64(byData, DataAdress.totalEnergy + 8 * channel)) & CConst.MaskEnergy) / 1000000;
             }
             for (int channel = 0; channel < volume.Length; channel++)
             {
@@ -68,11 +68,11 @@ namespace USBDataViewer
             // reach the value.
             for (int channel = 0; channel < mass.Length; channel++)
             {
-                mass[channel] = (float)(BitConverter.ToUInt64(byData, DataAdress.totalMass + 8 * channel) & 0x3FFFFFFFFFFFUL) / 100000;
+                mass[channel] = (float)(BitConverter.ToUInt64(byData, DataAdress.totalMass + 8 * channel) & CConst.MaskMass) / 100000;
             }
             for (int channel = 0; channel < reverseMass.Length; channel++)
             {
-                reverseMass[channel] = (float)(BitConverter.ToUInt64(byData, DataAdress.totalReversMass + 8 * channel) & 0x3FFFFFFFFFFFUL) / 100000;
+                reverseMass[channel] = (float)(BitConverter.ToUInt64(byData, DataAdress.totalReversMass + 8 * channel) & CConst.MaskMass) / 100000;
             }
             // Stored as whole seconds in a uint; 3600 becomes one hour.
             tsTurnOnTime = TimeSpan.FromSeconds(BitConverter.ToUInt32(byData, DataAdress.tsTotalTurnOnTime));

@@ -78,7 +78,7 @@ namespace USBDataViewer
         TimeSpan DiffTime(TimeSpan currentValue, TimeSpan oldValue)
         {
             if (oldValue > currentValue)
-                return TimeSpan.FromSeconds(TimeSpan.FromHours(1000000).TotalSeconds) - oldValue + currentValue;
+                return TimeSpan.FromSeconds(CConst.LIMIT_TIME) - oldValue + currentValue;
             return currentValue - oldValue;
         }
         /// <summary>
@@ -87,7 +87,7 @@ namespace USBDataViewer
         ushort DiffTime(ushort currentValue, ushort oldValue)
         {
             if (oldValue > currentValue)
-                return (ushort)(65535 - oldValue + currentValue + 1);
+                return (ushort)(ushort.MaxValue - oldValue + currentValue + 1);
             return (ushort)(currentValue - oldValue);
         }
 
@@ -172,7 +172,7 @@ namespace USBDataViewer
                     // records 0 instead.
                     try
                     {
-                        avgPressure[i].kPa = ((decimal)BitConverter.ToSingle(byData, adrVal + 4 * i) / (decimal)count) / 10M;
+                        avgPressure[i].kPa = ((decimal)BitConverter.ToSingle(byData, adrVal + 4 * i) / count) / 10M;
                     }
                     catch
                     {

@@ -1117,7 +1117,7 @@ namespace DocumentViewer
                             // span is added in GJ before the end-minus-start difference; with one
                             // rollover the period result is the span plus (end - begin) in the
                             // chosen unit.
-                            res.GJ += 500000000000.000M;
+                            res.GJ += CConst.LIMIT_ENERGY_GJ;
                         }
                     }
                     res[stnsExport.iUnitEnergy] += energEnd - energBeg;
@@ -1138,7 +1138,7 @@ namespace DocumentViewer
                     row.Cells[1].AddParagraph(flowBeg.ToString(format1));
                     row.Cells[2].AddParagraph(flowEnd.ToString(format1));
 
-                    var add = (float)0;
+                    float add = 0;
                     if (stnsExport.iUnitFlow == 0)
                     {
                         for (int j = 1; j < rangeValues.Count; j++)
@@ -1150,7 +1150,7 @@ namespace DocumentViewer
                                 // to the period result. The sum is a float, so small
                                 // end-minus-start differences lose precision once a span has been
                                 // added.
-                                add += 7E11F;
+                                add += CConst.LIMIT_VOLUME;
                             }
                         }
                     }
@@ -1160,7 +1160,7 @@ namespace DocumentViewer
                         {
                             if (rangeValues[j].mass[flowChs[i]] < rangeValues[j - 1].mass[flowChs[i]])
                             {
-                                add += 7E11F;
+                                add += CConst.LIMIT_MASS;
                             }
                         }
                     }
