@@ -148,9 +148,9 @@ namespace USBDataViewer
         public uint uConstCoolWtr { get; }
         public uint uConstCoolWtrSummer { get; }
         public int DayBeginWinter { get; }
-        public int MountBeginWinter { get; }
+        public int MonthBeginWinter { get; }
         public int DayEndWinter { get; }
-        public int MountEndWinter { get; }
+        public int MonthEndWinter { get; }
         public CAgreed Agreed { get; }
         public CReaction reaction { get; }
         #endregion
@@ -243,9 +243,9 @@ namespace USBDataViewer
             uConstCoolWtr = BitConverter.ToUInt32(byData, DataAdress.uConstCoolWtr);
             uConstCoolWtrSummer = BitConverter.ToUInt32(byData, DataAdress.uConstCoolWtrSummer);
             DayBeginWinter = byData[DataAdress.winterPeriod];
-            MountBeginWinter = byData[DataAdress.winterPeriod + 1];
+            MonthBeginWinter = byData[DataAdress.winterPeriod + 1];
             DayEndWinter = byData[DataAdress.winterPeriod + 2];
-            MountEndWinter = byData[DataAdress.winterPeriod + 3];
+            MonthEndWinter = byData[DataAdress.winterPeriod + 3];
 
             Agreed = new CAgreed
             {

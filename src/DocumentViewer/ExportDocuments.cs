@@ -244,7 +244,7 @@ namespace DocumentViewer
             {
                 table.Rows[0].Cells[1].AddParagraph(string.Format("Константа холодной воды (зима): {0}", config.uConstCoolWtr));
                 table.Rows[1].Cells[1].AddParagraph(string.Format("Константа холодной воды (лето): {0}", config.uConstCoolWtrSummer));
-                table.Rows[2].Cells[1].AddParagraph(string.Format("Зимний период с {0:D2}.{1:D2} по {2:D2}.{3:D2}", config.DayBeginWinter, config.MountBeginWinter, config.DayEndWinter, config.MountEndWinter));
+                table.Rows[2].Cells[1].AddParagraph(string.Format("Зимний период с {0:D2}.{1:D2} по {2:D2}.{3:D2}", config.DayBeginWinter, config.MonthBeginWinter, config.DayEndWinter, config.MonthEndWinter));
             }
 
             table = section.AddTable();
@@ -721,7 +721,7 @@ namespace DocumentViewer
             {
                 table.AddColumn().Width = Unit.FromPoint(30);
             }
-            foreach (var presssureCh in pressureChs)
+            foreach (var pressureCh in pressureChs)
             {
                 table.AddColumn();
             }
@@ -871,7 +871,7 @@ namespace DocumentViewer
             decimal[] pressure = new decimal[pressureChs.Length];
 
             double totOpworktime = 0;
-            string format1 = CGlobal.StringFormatFlow(stnsExport.iUnitFlow), format3 = CGlobal.StringFormatPressure(stnsExport.iUnitPressure), format2 = CGlobal.StringFormatTemper(), format4 = CGlobal.StringFormatEnergy(stnsExport.iUnitEnergy);
+            string formatFlow = CGlobal.StringFormatFlow(stnsExport.iUnitFlow), formatPressure = CGlobal.StringFormatPressure(stnsExport.iUnitPressure), formatTemper = CGlobal.StringFormatTemper(), formatEnergy = CGlobal.StringFormatEnergy(stnsExport.iUnitEnergy);
             foreach (var range in rangeValues)
             {
                 CBaseValues v = range.rangeValue;
@@ -897,13 +897,13 @@ namespace DocumentViewer
                 for (int i = 0; i < energyChs.Length; i++)
                 {
                     decimal valueEnergy = v.energy[energyChs[i]][stnsExport.iUnitEnergy];
-                    row.Cells[++idxCell].AddParagraph(valueEnergy.ToString(format4));
+                    row.Cells[++idxCell].AddParagraph(valueEnergy.ToString(formatEnergy));
                     eng[i] += valueEnergy;
                 }
                 for (int i = 0; i < flowChs.Length; i++)
                 {
                     float valueFlow = stnsExport.iUnitFlow == 0 ? v.volume[flowChs[i]] : v.mass[flowChs[i]];
-                    row.Cells[++idxCell].AddParagraph(valueFlow.ToString(format1));
+                    row.Cells[++idxCell].AddParagraph(valueFlow.ToString(formatFlow));
                     flow[i] += valueFlow;
                 }
                 if (isFlowDiff)
@@ -916,26 +916,26 @@ namespace DocumentViewer
                     if (valueFlow < 0)
                     {
                         flow[flow.Length - 2] += valueFlow;
-                        row.Cells[++idxCell].AddParagraph(valueFlow.ToString(format1));
+                        row.Cells[++idxCell].AddParagraph(valueFlow.ToString(formatFlow));
                         row.Cells[++idxCell].AddParagraph("---");
                     }
                     else
                     {
                         flow[flow.Length - 1] += valueFlow;
                         row.Cells[++idxCell].AddParagraph("---");
-                        row.Cells[++idxCell].AddParagraph(valueFlow.ToString(format1));
+                        row.Cells[++idxCell].AddParagraph(valueFlow.ToString(formatFlow));
                     }
                 }
                 for (int i = 0; i < temperChs.Length; i++)
                 {
                     float valueTemper = range.avgTemper[temperChs[i]];
-                    row.Cells[++idxCell].AddParagraph(valueTemper.ToString(format2));
+                    row.Cells[++idxCell].AddParagraph(valueTemper.ToString(formatTemper));
                     temper[i] += valueTemper;
                 }
                 for (int i = 0; i < pressureChs.Length; i++)
                 {
                     decimal valuePressure = range.avgPressure[pressureChs[i]][stnsExport.iUnitPressure];
-                    row.Cells[++idxCell].AddParagraph(valuePressure.ToString(format3));
+                    row.Cells[++idxCell].AddParagraph(valuePressure.ToString(formatPressure));
                     pressure[i] += valuePressure;
                 }
 
@@ -951,12 +951,12 @@ namespace DocumentViewer
                 if (eng != null)
                     foreach (var value in eng)
                     {
-                        row.Cells[idxCell++].AddParagraph(value.ToString(format4));
+                        row.Cells[idxCell++].AddParagraph(value.ToString(formatEnergy));
                     }
 
                 foreach (var value in flow)
                 {
-                    row.Cells[idxCell++].AddParagraph(value.ToString(format1));
+                    row.Cells[idxCell++].AddParagraph(value.ToString(formatFlow));
                 }
 
                 if (rangeValues.Any())
@@ -966,12 +966,12 @@ namespace DocumentViewer
                         // Temperatures and pressures in the total row are averages over the
                         // period, not sums. The count of range records is never zero here because
                         // of the earlier return.
-                        row.Cells[idxCell++].AddParagraph((value / (rangeValues.Count)).ToString(format2));
+                        row.Cells[idxCell++].AddParagraph((value / (rangeValues.Count)).ToString(formatTemper));
                     }
 
                     foreach (var value in pressure)
                     {
-                        row.Cells[idxCell++].AddParagraph((value / rangeValues.Count).ToString(format3));
+                        row.Cells[idxCell++].AddParagraph((value / rangeValues.Count).ToString(formatPressure));
                     }
                 }
 
@@ -1104,8 +1104,8 @@ namespace DocumentViewer
                 {
                     energBeg = currentValues.First().energy[energyChs[i]][stnsExport.iUnitEnergy];
                     energEnd = currentValues.Last().energy[energyChs[i]][stnsExport.iUnitEnergy];
-                    row.Cells[1].AddParagraph(energBeg.ToString(format4));
-                    row.Cells[2].AddParagraph(energEnd.ToString(format4));
+                    row.Cells[1].AddParagraph(energBeg.ToString(formatEnergy));
+                    row.Cells[2].AddParagraph(energEnd.ToString(formatEnergy));
 
                     EnergyUnit res = new EnergyUnit();
                     for (int j = 1; j < rangeValues.Count; j++)
@@ -1121,8 +1121,8 @@ namespace DocumentViewer
                         }
                     }
                     res[stnsExport.iUnitEnergy] += energEnd - energBeg;
-                    row.Cells[3].AddParagraph(res[stnsExport.iUnitEnergy].ToString(format4));
-                    row.Cells[4].AddParagraph(appViewModel.currentValueLast.energy[energyChs[i]][stnsExport.iUnitEnergy].ToString(format4));
+                    row.Cells[3].AddParagraph(res[stnsExport.iUnitEnergy].ToString(formatEnergy));
+                    row.Cells[4].AddParagraph(appViewModel.currentValueLast.energy[energyChs[i]][stnsExport.iUnitEnergy].ToString(formatEnergy));
                 }
             }
 
@@ -1135,8 +1135,8 @@ namespace DocumentViewer
                 {
                     flowBeg = stnsExport.iUnitFlow == 0 ? currentValues.First().volume[flowChs[i]] : currentValues.First().mass[flowChs[i]];
                     flowEnd = stnsExport.iUnitFlow == 0 ? currentValues.Last().volume[flowChs[i]] : currentValues.Last().mass[flowChs[i]];
-                    row.Cells[1].AddParagraph(flowBeg.ToString(format1));
-                    row.Cells[2].AddParagraph(flowEnd.ToString(format1));
+                    row.Cells[1].AddParagraph(flowBeg.ToString(formatFlow));
+                    row.Cells[2].AddParagraph(flowEnd.ToString(formatFlow));
 
                     float add = 0;
                     if (stnsExport.iUnitFlow == 0)
@@ -1167,8 +1167,8 @@ namespace DocumentViewer
 
                     add += flowEnd - flowBeg;
 
-                    row.Cells[3].AddParagraph(add.ToString(format1));
-                    row.Cells[4].AddParagraph((stnsExport.iUnitFlow == 0 ? appViewModel.currentValueLast.volume[flowChs[i]] : appViewModel.currentValueLast.mass[flowChs[i]]).ToString(format1));
+                    row.Cells[3].AddParagraph(add.ToString(formatFlow));
+                    row.Cells[4].AddParagraph((stnsExport.iUnitFlow == 0 ? appViewModel.currentValueLast.volume[flowChs[i]] : appViewModel.currentValueLast.mass[flowChs[i]]).ToString(formatFlow));
                 }
             }
 
