@@ -14,9 +14,7 @@ namespace USBDataViewer
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
             var currentCulture = (CultureInfo)CultureInfo.CurrentCulture.Clone();
-            var number = (NumberFormatInfo)currentCulture.NumberFormat.Clone();
-            number.NumberDecimalSeparator = ".";
-            currentCulture.NumberFormat = number;
+            currentCulture.NumberFormat.NumberDecimalSeparator = ".";
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = currentCulture;
         }
 
