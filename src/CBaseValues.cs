@@ -14,7 +14,7 @@ namespace USBDataViewer
         /// Each channel gets its own EnergyUnit instance, because the indexer and the setters
         /// change it in place.
         /// </summary>
-        public EnergyUnit[] energy { get; } = new EnergyUnit[CConst.NUM_ENERGY_CHANNELS].Select(v => v = new EnergyUnit()).ToArray();
+        public EnergyUnit[] energy { get; } = new EnergyUnit[CConst.NUM_ENERGY_CHANNELS].Select(v => new EnergyUnit()).ToArray();
         public float[] volume { get; } = new float[CConst.NUM_SENSORS_FLOW];
         public float[] reverseVolume { get; } = new float[CConst.NUM_REV_CHANNELS];
         public float[] mass { get; } = new float[CConst.NUM_SENSORS_FLOW];
@@ -23,7 +23,7 @@ namespace USBDataViewer
         /// <summary>
         /// Two per-system operating times, starting at zero.
         /// </summary>
-        public TimeSpan[] tsTurnOnTimeSys { get; protected set; } = new TimeSpan[2].Select(v => { v = new TimeSpan(0); return v; }).ToArray();
+        public TimeSpan[] tsTurnOnTimeSys { get; protected set; } = new TimeSpan[2];
         public TimeSpan tsDownTime { get; set; } = new TimeSpan(0);
 
         public ushort[] timeLowDiffTemper { get; } = new ushort[3];

@@ -143,9 +143,9 @@ namespace USBDataViewer
         {
             // Sums and weights are 4-byte floats and counts are 2-byte ushorts, read one after
             // another per sensor.
-            sumTemper = new float[CConst.NUM_SENSORS_TEMPER].Select((x, i) => x = BitConverter.ToSingle(byData, adrSumTemper + i * 4)).ToArray();
-            count = new ushort[CConst.NUM_SENSORS_TEMPER].Select((x, i) => x = BitConverter.ToUInt16(byData, adrCountTemper + i * 2)).ToArray();
-            wghtTemper = new float[CConst.NUM_SENSORS_FLOW].Select((x, i) => x = BitConverter.ToSingle(byData, adrWghtTemper + i * 4)).ToArray();
+            sumTemper = new float[CConst.NUM_SENSORS_TEMPER].Select((x, i) => BitConverter.ToSingle(byData, adrSumTemper + i * 4)).ToArray();
+            count = new ushort[CConst.NUM_SENSORS_TEMPER].Select((x, i) => BitConverter.ToUInt16(byData, adrCountTemper + i * 2)).ToArray();
+            wghtTemper = new float[CConst.NUM_SENSORS_FLOW].Select((x, i) => BitConverter.ToSingle(byData, adrWghtTemper + i * 4)).ToArray();
             // Converts the range mass to kg, to match the weighted sums.
             massKg = rangeValue.mass.Select(x => x * 1000).ToArray();
 
